@@ -458,8 +458,114 @@ namespace SnakeLadders
 
         private void OnClickEvent(object sender, MouseButtonEventArgs e)
         {
-           
+            WinCommon.ButtonActionExceptionLogging(() => HumanRoll(-99), "BoardUc.OnClickEvent", "Roll");
         }
+
+        #region turn
+
+        /// <summary>
+        /// True while a human is on turn and hasn't rolled yet; false in the pregame.
+        /// </summary>
+        internal bool IsHumanTurn()
+        {
+            Player pl = mPlayers[mCurPlayerIdx];
+            return pl.PlayerType == Player.PType.HUMAN && pl.CurrentPosition >= 0 && !pl.MyRound;
+        }
+
+        /// <summary>
+        /// Rolls for the human on turn: -99 at random, -k with Experience side k. Does nothing
+        /// otherwise.
+        /// </summary>
+        public void HumanRoll(int aRoll)
+        {
+            if (IsHumanTurn())
+            {
+                PlayTurn(aRoll);
+            }
+        }
+
+        /// <summary>
+        /// Rolls, moves the piece through snakes and ladders and hands the roll to the die.
+        /// EndTurn follows once the die stops blinking.
+        /// </summary>
+        private void PlayTurn(int aRoll)
+        {
+            RollClick(aRoll);
+            Player pl = GetActivePlayer();
+            pl.SetRoll(rand);
+            pl.SetRollLblContent();
+
+            int landed = Math.Min(pl.CurrentPosition + pl.Roll, Constants.LEN_OF_LIST - 1);
+            pl.NewPosition = CheckSnakesOrLadders(landed);
+            // CurrentPosition follows at once, so the labels and CheckExperience see the move.
+            pl.CurrentPosition = pl.NewPosition;
+            MovePiece(pl.PlayerRect, "box" + pl.NewPosition);
+            pl.PositionLbl.Content = "At position " + (pl.CurrentPosition + 1);
+            if (pl.NewPosition < landed)
+            {
+                // A snake gives a random Experience side.
+                mAddRandomExperience(pl);
+            }
+            mSetDieRolling(pl.Roll, pl.RollType);
+        }
+
+        /// <summary>
+        /// The player on the last tile wins and the game goes back to the pregame; else the next
+        /// player in this game is on turn.
+        /// </summary>
+        public void EndTurn()
+        {
+            Player pl = mPlayers[mCurPlayerIdx];
+            if (pl.CurrentPosition == Constants.LEN_OF_LIST - 1)
+            {
+                Utility.SoundManager.Play(Utility.SOUND_APPLAUSE);
+                MessageBox.Show(pl.Owner + " wins!", "Game Over");
+                mReturnToPreGame();
+                return;
+            }
+            // Slots outside this game are at -1, also those left from an earlier, bigger game.
+            do
+            {
+                mCurPlayerIdx = (mCurPlayerIdx + 1) % mPlayers.Count;
+            } while (mPlayers[mCurPlayerIdx].CurrentPosition < 0);
+            StartTurn();
+        }
+
+        /// <summary>
+        /// Shows the turn of the player at mCurPlayerIdx. A computer rolls by itself after a short
+        /// delay, and no Experience button is usable on its turn.
+        /// </summary>
+        public void StartTurn()
+        {
+            Player pl = mPlayers[mCurPlayerIdx];
+            pl.MyRound = false;
+            SetStartOfTurnLabels(mCurPlayerIdx, "Click to Roll");
+            SetPlayerLabel(mCurPlayerIdx);
+            SetBlackBoxVisibilityForIdx(mCurPlayerIdx);
+            if (pl.PlayerType == Player.PType.COMPUTER)
+            {
+                SetExperienceDice(new List<bool>(new bool[Constants.MAX_TILE_TYPE_NUMBER]));
+                DelayedAction.DelayedCall(ComputerTurn, pl, 1000);
+            }
+            else
+            {
+                SetExperienceDice(mCurPlayerIdx);
+            }
+        }
+
+        private void ComputerTurn(object aPlayer)
+        {
+            Player pl = mPlayers[mCurPlayerIdx];
+            // After a stop, or once this turn is played, the call does nothing.
+            if (pl != aPlayer || pl.CurrentPosition < 0 || pl.MyRound)
+            {
+                return;
+            }
+            int t = CheckExperience(pl);
+            PlayTurn(t >= 0 ? -(t + 1) : -99);
+        }
+
+        #endregion turn
 
         /// <summary>
         /// returns roll of the current player

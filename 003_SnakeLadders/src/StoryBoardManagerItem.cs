@@ -19,7 +19,8 @@ namespace SnakeLadders {
 
     public enum StoryType {
       SINGLE,
-      SEQUENCE
+      SEQUENCE,
+      PREDEFINED
     }
     private string mName;
     private StoryType mType;
@@ -49,6 +50,8 @@ namespace SnakeLadders {
       set { mBoard = value; }
     }
 
+    /// A delegate can't be written to XML, so it is left out, as the window is.
+    [XmlIgnore]
     public System.Action<Object> EndingActionValue {
       get { return mEndingAction; }
       set { mEndingAction = value; }
@@ -257,7 +260,7 @@ namespace SnakeLadders {
     public string ToXML() {
       try {
         // XmlSerializer writes only the public read/write properties, which are name, type, order,
-        // board, ending action and ending argument.
+        // board and ending argument; the ending action is ignored.
         XmlSerializer lSerializer = new XmlSerializer(typeof(StoryBoardManagerItem));
         using (StringWriter lWriter = new Utf8StringWriter()) {
           lSerializer.Serialize(lWriter, this);
@@ -314,8 +317,9 @@ namespace SnakeLadders {
         string lXmlData = lStreamReader.ReadToEnd();
         lStreamReader.Close();
         StoryBoardManagerItem lReadStoryBoardManagerItem = FromXML(lXmlData);
-        // mWindow has no public property, so XML never carries it. After a read, the window is
-        // null, and it must be set again before BeginStory or registration. An empty file makes
+        // mWindow has no public property and the ending action is ignored, so XML carries neither.
+        // After a read both are null, and the window must be set again before BeginStory or
+        // registration. An empty file makes
         // FromXML return null, so Set throws and the method returns false.
         Set(lReadStoryBoardManagerItem);
       } catch (Exception e) {

@@ -542,16 +542,16 @@ namespace SnakeLadders
         // =============== Sequence methods ===================================
         public void AddStoryboardSequence(Window aWindow, Image aShape, DoubleAnimation aDoubleAnimation, String aName, Object aEndingArg, Action<Object> aCallerAction, PropertyPath aProperty)
         {
-            // The action is stored both here and in the item, keeping mEndOfItemActions
-            // index-aligned with mTheList. The new item's order is its position, mTheList.Count.
+            // The action is stored here, index-aligned with mTheList, and the item's completion runs
+            // EndingAction, which calls it. The new item's order is its position, mTheList.Count.
             mEndOfItemActions.Add(aCallerAction);
-            StoryBoardManagerItem newItem = new StoryBoardManagerItem(aWindow, aShape, aDoubleAnimation, aName, StoryBoardManagerItem.StoryType.SEQUENCE, mTheList.Count, aEndingArg, aCallerAction, aProperty);
+            StoryBoardManagerItem newItem = new StoryBoardManagerItem(aWindow, aShape, aDoubleAnimation, aName, StoryBoardManagerItem.StoryType.SEQUENCE, mTheList.Count, aEndingArg, aArg => EndingAction(), aProperty);
             mTheList.Add(newItem);
         }
 
         /// <summary>
-        /// Completion handler for the running step: it stops the step, runs its action, then starts
-        /// the next step or, after the last one, the final action. For three steps, the third call
+        /// Completion handler for the running step: it stops the step, runs its action where it has
+        /// one, then starts the next step or, after the last one, the final action. For three steps, the third call
         /// runs the final action and any later call returns early.
         /// </summary>
         public void EndingAction()
@@ -565,7 +565,7 @@ namespace SnakeLadders
             mTheList[mCurrentIdx].StopStory();
             // The same EndingArg is passed to every step's action, not the per-item arg given to
             // AddStoryboardSequence.
-            mEndOfItemActions[mCurrentIdx](EndingArg);
+            mEndOfItemActions[mCurrentIdx]?.Invoke(EndingArg);
             mCurrentIdx++;
             if (mCurrentIdx < mTheList.Count)
             {
