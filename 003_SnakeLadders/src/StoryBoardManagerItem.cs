@@ -319,8 +319,8 @@ namespace SnakeLadders {
         StoryBoardManagerItem lReadStoryBoardManagerItem = FromXML(lXmlData);
         // mWindow has no public property and the ending action is ignored, so XML carries neither.
         // After a read both are null, and the window must be set again before BeginStory or
-        // registration. An empty file makes
-        // FromXML return null, so Set throws and the method returns false.
+        // registration. An empty file makes FromXML return null, so Set throws and the method
+        // returns false.
         Set(lReadStoryBoardManagerItem);
       } catch (Exception e) {
         logger.Info("ReadFile: Got exception '" + e + "'");

@@ -551,8 +551,8 @@ namespace SnakeLadders
 
         /// <summary>
         /// Completion handler for the running step: it stops the step, runs its action where it has
-        /// one, then starts the next step or, after the last one, the final action. For three steps, the third call
-        /// runs the final action and any later call returns early.
+        /// one, then starts the next step or, after the last one, the final action. For three
+        /// steps, the third call runs the final action and any later call returns early.
         /// </summary>
         public void EndingAction()
         {
