@@ -493,14 +493,14 @@ namespace SnakeLadders
             RollClick(aRoll);
             Player pl = GetActivePlayer();
             pl.SetRoll(rand);
-            pl.SetRollLblContent();
 
             int landed = Math.Min(pl.CurrentPosition + pl.Roll, Constants.LEN_OF_LIST - 1);
             pl.NewPosition = CheckSnakesOrLadders(landed);
             // CurrentPosition follows at once, so the labels and CheckExperience see the move.
             pl.CurrentPosition = pl.NewPosition;
             MovePiece(pl.PlayerRect, "box" + pl.NewPosition);
-            pl.PositionLbl.Content = "At position " + (pl.CurrentPosition + 1);
+            SetStartOfTurnLabels(mCurPlayerIdx, "");
+            pl.SetRollLblContent();
             if (pl.NewPosition < landed)
             {
                 // A snake gives a random Experience side.
