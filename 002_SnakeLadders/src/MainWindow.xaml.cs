@@ -101,7 +101,8 @@ namespace SnakeLadders
             WinCommon.Arg1ExceptionLogging(aArg =>
             {
                 Board.EndTurn();
-                if (Board.IsHumanTurn())
+                // Still running unless the turn was won: the pregame puts every player at -1.
+                if (Board.mPlayers[Board.mCurPlayerIdx].CurrentPosition >= 0)
                 {
                     DieRoller.SetButtons(GameState.Started);
                 }
