@@ -128,8 +128,11 @@ namespace CommonLib
       foreach (ResultLine rl in aLines)
         output.AppendLine(rl.ToString());
       // This replaces the clipboard contents each time a box is built, before it is shown. Each
-      // line ends with a newline.
-      Clipboard.SetText(output.ToString());
+      // line ends with a newline. SetText takes no empty text, so a box of no lines clears it.
+      if (output.Length > 0)
+        Clipboard.SetText(output.ToString());
+      else
+        Clipboard.Clear();
       copyLbl.Text = "Text copied to clipboard.";
 
 
@@ -231,7 +234,7 @@ namespace CommonLib
 
     /// <summary>
     /// Uses the caller's size as given; aHeight is not checked. For example, 800 by 500 gives a
-    /// picture of 740 by 406 (with the 34 px button) and a vertical bar at x = 755.
+    /// picture of 740 by 386 (with the 34 px button) and a vertical bar at x = 755.
     /// </summary>
     private void BuildOutsideIn(int aWidth, int aHeight)
     {
@@ -251,8 +254,8 @@ namespace CommonLib
       // Button locations
       SetButtonLocations(aWidth, aHeight);
 
-      // Picture box - adjust.
-      pictureBox1.Height = aHeight - leftBtn.Height - 60;
+      // Picture box - adjust, leaving 20 px for the horizontal bar above the button row.
+      pictureBox1.Height = aHeight - leftBtn.Height - 80;
 
       // VScrollbar - adjust.
       vScrollBar1.Height = pictureBox1.Height;
@@ -512,9 +515,10 @@ namespace CommonLib
         f = new Font(@"Microsoft Sans Serif", 14.0f, FontStyle.Bold);
       else
         f = new Font(@"Microsoft Sans Serif", 14.0f);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
-                                  err, aMbb);
-      return w.ShowDialog(aParent);
+      using (f)
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
+                                         err, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult Show(string aCaption, List<string> errmsgs,
@@ -522,10 +526,10 @@ namespace CommonLib
                       CenterState aCs = CenterState.CENTER,
                       MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
-                                  -1, -1, f, errmsgs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
+                                         -1, -1, f, errmsgs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult ShowWarning(string errmsg,
@@ -536,9 +540,9 @@ namespace CommonLib
       string capt = @"Warning";
       List<string> errs = new List<string>();
       errs.Add(errmsg);
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult ShowWarning(List<string> errmsgs,
@@ -547,9 +551,9 @@ namespace CommonLib
                     MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
       string capt = @"Warning";
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errmsgs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errmsgs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult ShowError(string errmsg,
@@ -560,9 +564,9 @@ namespace CommonLib
       string capt = @"Error";
       List<string> errs = new List<string>();
       errs.Add(errmsg);
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult ShowError(List<string> errmsgs,
@@ -571,9 +575,9 @@ namespace CommonLib
                       MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
       string capt = @"Error";
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errmsgs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(capt, true, aCs, -1, -1, f, errmsgs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     /// <summary>
@@ -585,9 +589,9 @@ namespace CommonLib
     {
       List<ResultLine> ans = new List<ResultLine>();
       ans.Add(new ResultLine(aText, aColor, aCs));
-      ResultBox f = new ResultBox(aCaption, false, -1, -1,
-                                  new Font(@"Arial", 12.0f, FontStyle.Bold), ans, aMbb);
-      return f.ShowDialog();
+      using (Font lFont = new Font(@"Arial", 12.0f, FontStyle.Bold))
+      using (ResultBox f = new ResultBox(aCaption, false, -1, -1, lFont, ans, aMbb))
+        return f.ShowDialog();
     }
 
     /// <summary>
@@ -600,10 +604,12 @@ namespace CommonLib
                            Control aParent, List<ResultLine> errmsgs,
                            MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aWidth, aHeight,
-                                  aFont, errmsgs, aMbb);
-      w.SetButtonLabel(@"OK", "Cancel");
-      return w.ShowDialog(aParent);
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aWidth, aHeight,
+                                         aFont, errmsgs, aMbb))
+      {
+        w.SetButtonLabel(@"OK", "Cancel");
+        return w.ShowDialog(aParent);
+      }
     }
 
 
@@ -615,10 +621,10 @@ namespace CommonLib
     {
       List<string> err = new List<string>();
       err.Add(errmsg);
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
-                                  err, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
+                                         err, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult Show(string aCaption, bool aBoldBackground,
@@ -626,10 +632,10 @@ namespace CommonLib
                   Control aParent, string[] errmsgs,
                   MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
-                                  errmsgs.ToList<string>(), aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs, -1, -1, f,
+                                         errmsgs.ToList<string>(), aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult Show(string aCaption, bool aBoldBackground,
@@ -637,10 +643,10 @@ namespace CommonLib
                   Control aParent, List<string> errmsgs,
                   MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground,
-                                  aCs, -1, -1, f, errmsgs, aMbb);
-      return w.ShowDialog(aParent);
+      using (Font f = new Font(@"Microsoft Sans Serif", 12.0f, FontStyle.Bold))
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground,
+                                         aCs, -1, -1, f, errmsgs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     // Specified size.
@@ -651,10 +657,10 @@ namespace CommonLib
     {
       List<string> err = new List<string>();
       err.Add(errmsg);
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
-                                  aWidth, aHeight, aFont,
-                                  err, aMbb);
-      return w.ShowDialog(aParent);
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
+                                         aWidth, aHeight, aFont,
+                                         err, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult Show(string aCaption, bool aBoldBackground, CenterState aCs,
@@ -662,10 +668,10 @@ namespace CommonLib
                     Control aParent, List<string> errmsgs,
                     MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
-                                  aWidth, aHeight, aFont,
-                                  errmsgs, aMbb);
-      return w.ShowDialog(aParent);
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
+                                         aWidth, aHeight, aFont,
+                                         errmsgs, aMbb))
+        return w.ShowDialog(aParent);
     }
 
     public static DialogResult Show(string aCaption, bool aBoldBackground, CenterState aCs,
@@ -673,10 +679,10 @@ namespace CommonLib
                     Control aParent, string[] errmsgs,
                     MessageBoxButtons aMbb = MessageBoxButtons.OK)
     {
-      ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
-                                  aWidth, aHeight, aFont,
-                                  errmsgs.ToList<string>(), aMbb);
-      return w.ShowDialog(aParent);
+      using (ResultBox w = new ResultBox(aCaption, aBoldBackground, aCs,
+                                         aWidth, aHeight, aFont,
+                                         errmsgs.ToList<string>(), aMbb))
+        return w.ShowDialog(aParent);
     }
     #endregion
 

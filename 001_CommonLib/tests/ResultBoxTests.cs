@@ -218,7 +218,7 @@ namespace CommonLib.Tests
         });
       Assert.Equal(DialogResult.OK, result);
       Assert.Equal(new Size(800, 500), form);
-      Assert.Equal(new Size(740, 500 - buttonHeight - 60), picture);
+      Assert.Equal(new Size(740, 500 - buttonHeight - 80), picture);
       Assert.Equal(new Point(755, 10), vBar);
     }
 
@@ -301,17 +301,20 @@ namespace CommonLib.Tests
         new ResultLine("RRRR", Brushes.Red, ResultBox.CenterState.RIGHT),
       };
       bool shown = false;
-      int before = 0, after = 0;
+      int before = 0, after = 0, barBottom = 0, buttonTop = 0;
       ShowAndPress(() => ResultBox.ShowFormatted("Wide", false, 400, 300, BoxFont, null, lines), "leftBtn", box =>
       {
         HScrollBar bar = Get<HScrollBar>(box, "hScrollBar1");
         shown = bar.Visible;
+        barBottom = bar.Bottom;
+        buttonTop = Get<Button>(box, "leftBtn").Top;
         before = Columns(DrawPicture(box), IsRed, 80).Min();
         Scroll(bar, 20);
         after = Columns(DrawPicture(box), IsRed, 80).Min();
       });
       Assert.True(shown);
       Assert.Equal(before - 20, after);
+      Assert.True(barBottom <= buttonTop, "the bar sits above the button row");
 
       ShowAndPress(() => ResultBox.ShowFormatted("Narrow", false, 400, 300, BoxFont, null, lines.Skip(1).ToList()), "leftBtn",
         box => shown = Get<HScrollBar>(box, "hScrollBar1").Visible);
@@ -338,6 +341,11 @@ namespace CommonLib.Tests
       Assert.True(said);
       Assert.Equal("Text copied to clipboard.", text);
       Assert.Equal("wide" + Environment.NewLine, copied);
+
+      // A box of no lines still opens, and leaves no text on the clipboard.
+      DialogResult result = ShowAndPress(() => ResultBox.Show("Copy", new List<string>()), "leftBtn", box => copied = Clipboard.GetText());
+      Assert.Equal(DialogResult.OK, result);
+      Assert.Equal("", copied);
     }
   }
 }
