@@ -143,7 +143,7 @@ namespace SnakeLadders {
 
         // The board is stopped before the ending action runs, so the action always sees a stopped
         // board. The action can then start another item without this one still running.
-        mBoard.Stop();
+        mBoard.Stop(mWindow);
         // A null ending action is allowed and simply skipped. The stored argument is passed
         // through unchanged, and it may be null.
         mEndingAction?.Invoke (mEndingArg);
@@ -296,9 +296,9 @@ namespace SnakeLadders {
     public bool WriteFile(string fileName) {
       try {
         // Any failure is logged and reported as false. Callers get no exception.
-        StreamWriter lStreamWriter = new StreamWriter(fileName);
-        lStreamWriter.Write(ToXML());
-        lStreamWriter.Close();
+        using (StreamWriter lStreamWriter = new StreamWriter(fileName)) {
+          lStreamWriter.Write(ToXML());
+        }
       } catch (Exception e) {
         logger.Info("WriteFile: Got exception '" + e + "'");
         return false;
@@ -464,16 +464,17 @@ namespace SnakeLadders {
     }
 
     /// <summary>
-    /// Call this only after a board is set and begun.
+    /// Call this only after a board is set and begun. Pause and stop act on the board as begun
+    /// against mWindow.
     /// </summary>
     public void PauseStory() {
-      mBoard.Pause();
+      mBoard.Pause(mWindow);
     }
 
     public void StopStory() {
         logger.Info("sbmi.StopStory:1:");
 
-        mBoard.Stop();
+        mBoard.Stop(mWindow);
     }
 
 

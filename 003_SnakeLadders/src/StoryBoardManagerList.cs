@@ -26,9 +26,9 @@ namespace SnakeLadders
             set { mTheList = value; }
         }
         /// <summary>
-        /// Position of the running step in the sequence. It is separate from mCurIdx: it starts at
-        /// zero, only EndingAction advances it, and Set, Reset and the XML round trip never touch
-        /// it.
+        /// Position of the running step in the sequence. It is separate from mCurIdx: BeginSequence
+        /// sets it to zero, only EndingAction advances it, and Set, Reset and the XML round trip
+        /// never touch it.
         /// </summary>
         private int mCurrentIdx;
 
@@ -585,11 +585,12 @@ namespace SnakeLadders
         }
 
         /// <summary>
-        /// Always starts at index 0 without resetting mCurrentIdx, so running a sequence a second
-        /// time continues from the old position. An empty list throws.
+        /// Always starts at index 0 and sets mCurrentIdx back to it, so a sequence can run again
+        /// after it has completed. An empty list throws.
         /// </summary>
         public void BeginSequence()
         {
+            mCurrentIdx = 0;
             logger.Info("sbml.EndingAction: BeginStory at Idx " + 0);
             mTheList[0].BeginStory(false);
         }
