@@ -98,13 +98,13 @@ namespace CommonLib
         /// aStartIdx drops leading characters; an index at or past the end paints an empty string.
         /// Alignment still uses the full line's PixelWidth, not the shortened text.
         /// </summary>
-        internal void DoPaint(Graphics g, Font mTextFont, int pbWidth, int currentY, int aStartIdx)
+        internal void DoPaint(Graphics g, Font aTextFont, int pbWidth, int currentY, int aStartIdx)
         {
             int startPos = GetStartPos(pbWidth, Center);
             String text = "";
             if (aStartIdx < Text.Length)
                 text = Text.Substring(aStartIdx);
-            g.DrawString(text, mTextFont, LineBrush, new Point(startPos, currentY));
+            g.DrawString(text, aTextFont, LineBrush, new Point(startPos, currentY));
         }
 
         private int GetStartPos(int pbWidth, ResultBox.CenterState aCenterState)

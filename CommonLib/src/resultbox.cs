@@ -75,9 +75,9 @@ namespace CommonLib
       SetButtonTypes(aMbb);
 
       List<string> lines = new List<string> { aLine };
-      List<ResultLine> mResultLines = StringToResults(lines, aCs);
+      List<ResultLine> resultLines = StringToResults(lines, aCs);
       ConstructionDetails(aCaption, aBoldBackground, aWidth, aHeight,
-                          aFont, mResultLines);
+                          aFont, resultLines);
     }
 
     public ResultBox(string aCaption, bool aBoldBackground, CenterState aCs,
@@ -89,9 +89,9 @@ namespace CommonLib
       // ButtonTypes.
       SetButtonTypes(aMbb);
 
-      List<ResultLine> mResultLines = StringToResults(aLines, aCs);
+      List<ResultLine> resultLines = StringToResults(aLines, aCs);
       ConstructionDetails(aCaption, aBoldBackground, aWidth, aHeight,
-                          aFont, mResultLines);
+                          aFont, resultLines);
     }
 
     /// <summary>
@@ -184,7 +184,7 @@ namespace CommonLib
     private void BuildInsideOut()
     {
       // By lines.
-      int avgWidth = ResultLine.GetGreatestWidth(mLines);
+      int greatestWidth = ResultLine.GetGreatestWidth(mLines);
       int avgHeight = ResultLine.GetAverageHeight(mLines);
       int numLines = mLines.Count;
       if (numLines > LINES_IN_BOX)
@@ -192,11 +192,11 @@ namespace CommonLib
       else if (numLines < 1)
         numLines = 1;
 
-      int estWidth = avgWidth + 10;
+      int estWidth = greatestWidth + 10;
       if (estWidth > 1200)
         estWidth = 1200;
 
-      int estHeight = numLines * avgHeight + 0 + 10;
+      int estHeight = numLines * avgHeight + 10;
       Width = estWidth + 60;
       // With two buttons the form is at least 300 wide, so both 100 px minimum buttons fit. The
       // picture then gets 270 px, or 250 once the count reaches LINES_IN_BOX.
@@ -330,7 +330,7 @@ namespace CommonLib
     private void SetButtonLocation(Button aBtn, int aParentWidth,
                                    int aParentHeight, int aDir)
     {
-      int butWidth = 8;
+      int butShift = 8;
       int halfBtn = aBtn.Width / 2;
       int butX;
       if (aDir > 0)
@@ -342,7 +342,7 @@ namespace CommonLib
 
       // Every button sits 45 px above the form's bottom edge, on the same row.
       int butY = aParentHeight - aBtn.Height - 45;
-      aBtn.Location = new Point(butX - butWidth, butY);
+      aBtn.Location = new Point(butX - butShift, butY);
     }
 
     private void SetScrollValues()
