@@ -229,11 +229,10 @@ namespace SnakeLadders {
     /// <param name="aHeader"> text to associate with this print </param>
     /// <param name="aDepth"> determines how much becomes print. used to differentiate print levels </param>
     public string LogitDetailToString(LogLevel aLevel, string aIndent, string aHeader, LogDocDepth aDepth) {
-      string lEmpty = "";
       // This returns an empty string when the level is not enabled, so callers can log the result
       // without checking first.
       if (!WithinLoggerLevel(logger, aLevel)) {
-        return lEmpty;  // blank string if not enough
+        return "";  // blank string if not enough
       }
 
       StringBuilder lMsg = new StringBuilder();

@@ -30,7 +30,7 @@ namespace SnakeLadders
         /// sets it to zero, only EndingAction advances it, and Set, Reset and the XML round trip
         /// never touch it.
         /// </summary>
-        private int mCurrentIdx;
+        private int mSequenceIdx;
 
         public int CurIdxValue
         {
@@ -134,8 +134,7 @@ namespace SnakeLadders
         public void AddItem(StoryBoardManagerItem item)
         {
             // A copy is stored, so the caller's item can change without affecting this list.
-            StoryBoardManagerItem ii = new StoryBoardManagerItem(item);
-            mTheList.Add(ii);
+            mTheList.Add(new StoryBoardManagerItem(item));
         }
 
         public Int32 GetCount()
@@ -190,11 +189,11 @@ namespace SnakeLadders
 
         public StoryBoardManagerItem GetName(String aValue)
         {
-            foreach (StoryBoardManagerItem xx in mTheList)
+            foreach (StoryBoardManagerItem item in mTheList)
             {
-                if (xx.NameValue == aValue)
+                if (item.NameValue == aValue)
                 {
-                    return xx;
+                    return item;
                 }
             }
             return null;
@@ -218,11 +217,11 @@ namespace SnakeLadders
 
         public StoryBoardManagerItem GetOrder(Int32 aValue)
         {
-            foreach (StoryBoardManagerItem xx in mTheList)
+            foreach (StoryBoardManagerItem item in mTheList)
             {
-                if (xx.OrderValue == aValue)
+                if (item.OrderValue == aValue)
                 {
-                    return xx;
+                    return item;
                 }
             }
             return null;
@@ -246,12 +245,8 @@ namespace SnakeLadders
         }
         public override String ToString()
         {
-            String retVal;
-
-            retVal = "mTheList= "+ (mTheList == null ? "null" : "(Cnt="+ mTheList.Count+")")
+            return "mTheList= "+ (mTheList == null ? "null" : "(Cnt="+ mTheList.Count+")")
                           + ", mCurIdx="+ mCurIdx;
-            
-            return retVal;
         }
 
         public void Logit(LogLevel aLevel, String aIndent, String aHeader, IdLibrary.LogDocDepth aDepth)
@@ -367,9 +362,9 @@ namespace SnakeLadders
             // ToXML errors are caught here too, so a failed write shows only as a false return.
             try
             {
-                String json = ToXML();
+                String xml = ToXML();
                 StreamWriter sw = new StreamWriter(fileName);
-                sw.Write(json);
+                sw.Write(xml);
                 sw.Close();
 
             }
@@ -386,13 +381,13 @@ namespace SnakeLadders
             try
             {
                 StreamReader sr = new StreamReader(fileName);
-                String json = sr.ReadToEnd();
+                String xml = sr.ReadToEnd();
                 sr.Close();
 
                 // An empty file makes FromXML return null, and Set(null) then throws, which is
                 // reported as a false return.
-                StoryBoardManagerList guests = FromXML(json);
-                Set(guests);
+                StoryBoardManagerList readList = FromXML(xml);
+                Set(readList);
             }
             catch (Exception e)
             {
@@ -424,11 +419,11 @@ namespace SnakeLadders
 
                 aList = new StoryBoardManagerList(list2);   // a clone operation
 
-                StoryBoardManagerItem aPerson = StoryBoardManagerItem.BuildSample(2);
-                aList.AddItem(aPerson);
+                StoryBoardManagerItem item2 = StoryBoardManagerItem.BuildSample(2);
+                aList.AddItem(item2);
 
-                StoryBoardManagerItem person3 = StoryBoardManagerItem.BuildSample(3);
-                aList.AddItem(person3);
+                StoryBoardManagerItem item3 = StoryBoardManagerItem.BuildSample(3);
+                aList.AddItem(item3);
 
                 aList.Logit(LogLevel.Info, "", "Tester:3: List2:", IdLibrary.LogDocDepth.MAX);
             }
@@ -556,21 +551,21 @@ namespace SnakeLadders
         /// </summary>
         public void EndingAction()
         {
-            logger.Info("sbml.EndingAction: 1: mCurrentIdx=" + mCurrentIdx);
-            if (mCurrentIdx >= mEndOfItemActions.Count)
+            logger.Info("sbml.EndingAction: 1: mSequenceIdx=" + mSequenceIdx);
+            if (mSequenceIdx >= mEndOfItemActions.Count)
             {
                 logger.Info("sbml.EndingAction:2: return because past end of list");
                 return;
             }
-            mTheList[mCurrentIdx].StopStory();
+            mTheList[mSequenceIdx].StopStory();
             // The same EndingArg is passed to every step's action, not the per-item arg given to
             // AddStoryboardSequence.
-            mEndOfItemActions[mCurrentIdx]?.Invoke(EndingArg);
-            mCurrentIdx++;
-            if (mCurrentIdx < mTheList.Count)
+            mEndOfItemActions[mSequenceIdx]?.Invoke(EndingArg);
+            mSequenceIdx++;
+            if (mSequenceIdx < mTheList.Count)
             {
-                logger.Info("sbml.EndingAction: BeginStory at Idx " + mCurrentIdx);
-                mTheList[mCurrentIdx].BeginStory(false);
+                logger.Info("sbml.EndingAction: BeginStory at Idx " + mSequenceIdx);
+                mTheList[mSequenceIdx].BeginStory(false);
             }
             else
             {
@@ -585,13 +580,13 @@ namespace SnakeLadders
         }
 
         /// <summary>
-        /// Always starts at index 0 and sets mCurrentIdx back to it, so a sequence can run again
+        /// Always starts at index 0 and sets mSequenceIdx back to it, so a sequence can run again
         /// after it has completed. An empty list throws.
         /// </summary>
         public void BeginSequence()
         {
-            mCurrentIdx = 0;
-            logger.Info("sbml.EndingAction: BeginStory at Idx " + 0);
+            mSequenceIdx = 0;
+            logger.Info("sbml.BeginSequence: BeginStory at Idx " + 0);
             mTheList[0].BeginStory(false);
         }
 
