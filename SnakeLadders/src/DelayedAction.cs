@@ -13,7 +13,7 @@ namespace SnakeLadders
     public class DelayedAction
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
-        DispatcherTimer gameTickListBoxTimer;
+        DispatcherTimer mTimer;
         Action<object> mFunc;
         object mArg;
 
@@ -22,14 +22,14 @@ namespace SnakeLadders
         {
             mFunc = aFunc;
             mArg = aArg;
-            gameTickListBoxTimer = new DispatcherTimer();
-            gameTickListBoxTimer.Tick += new EventHandler(DelayedActionTick);
-            gameTickListBoxTimer.Interval = TimeSpan.FromMilliseconds(aMs);
+            mTimer = new DispatcherTimer();
+            mTimer.Tick += new EventHandler(DelayedActionTick);
+            mTimer.Interval = TimeSpan.FromMilliseconds(aMs);
         }
 
         public void Start()
         {
-            gameTickListBoxTimer.IsEnabled = true;
+            mTimer.IsEnabled = true;
         }
 
 
@@ -40,7 +40,7 @@ namespace SnakeLadders
         private void DelayedActionTick(object sender, EventArgs e)
         {
             // Disable so the action runs only once
-            gameTickListBoxTimer.IsEnabled = false;
+            mTimer.IsEnabled = false;
             try
             {
                 mFunc(mArg);
