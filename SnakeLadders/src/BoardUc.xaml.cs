@@ -86,7 +86,7 @@ namespace SnakeLadders
             mSetDieRolling = aSetDieRolling;
             // Only the first MAX_NUMBER_OF_PLAYERS_PER_GAME entries are used. Their order decides
             // which side owns each slot and must match SetLabelsFromIndex.
-            List<Tuple<Player.Side, string>> localMesto = new List<Tuple<Player.Side, string>>{
+            List<Tuple<Player.Side, string>> sidesAndImages = new List<Tuple<Player.Side, string>>{
                 new Tuple<Player.Side, string>(Player.Side.RED, "pack://application:,,,/images/redPiece.png"),
                 new Tuple<Player.Side, string>(Player.Side.WHITE, "pack://application:,,,/images/whitePiece.png"),
                 new Tuple<Player.Side, string>(Player.Side.BLUE, "pack://application:,,,/images/bluePiece.png"),
@@ -95,7 +95,7 @@ namespace SnakeLadders
 
             for (int curSide = 0; curSide < Constants.MAX_NUMBER_OF_PLAYERS_PER_GAME; curSide++)
             {
-                AddPlayer(localMesto[curSide], //player side and image path
+                AddPlayer(sidesAndImages[curSide], //player side and image path
                     curSide,    // current index
                     Player.PType.NONE,
                     false   // is not visible in default
@@ -185,75 +185,75 @@ namespace SnakeLadders
             // Serpentine layout, ten per row. Tiles 0-9 run left to right from 70 to 610. Tile 10
             // sits above tile 9 at top 540 and the row runs back to 70. Tile 20 starts above tile
             // 19 at top 480, and tile 99 ends at top 60.
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < Constants.LEN_OF_LIST; i++)
             {
                 images++;//because of zero based counting
-                ImageBrush square = new ImageBrush
+                ImageBrush tileBrush = new ImageBrush
                 {
                     ImageSource = new BitmapImage(new Uri("pack://application:,,,/images/" + images + ".jpg"))
                 };
-                Rectangle Ract = new Rectangle
+                Rectangle tileRect = new Rectangle
                 {
                     Height = Constants.TILE_HEIGHT,
                     Width = Constants.TILE_WIDTH,
-                    Fill = square,
+                    Fill = tileBrush,
                     Stroke = Brushes.Black,
                     StrokeThickness = 1,
                     Name = "box" + i
                 };
-                this.RegisterName(Ract.Name, Ract);
-                Moves.Add(Ract);
+                this.RegisterName(tileRect.Name, tileRect);
+                Moves.Add(tileRect);
 
-                ImageBrush imb3 = new ImageBrush();
-                imb3.ImageSource = new BitmapImage(new Uri("pack://application:,,,/images/blackFaint.png"));
-                Rectangle RactB = new Rectangle();
-                RactB.Height = Constants.TILE_HEIGHT;
-                RactB.Width = Constants.TILE_WIDTH;
-                RactB.Fill = imb3;
-                RactB.Stroke = Brushes.Black;
-                RactB.StrokeThickness = 1;
-                RactB.Name = "black" + i;
-                this.RegisterName(RactB.Name, RactB);
+                ImageBrush blackBrush = new ImageBrush();
+                blackBrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/images/blackFaint.png"));
+                Rectangle blackRect = new Rectangle();
+                blackRect.Height = Constants.TILE_HEIGHT;
+                blackRect.Width = Constants.TILE_WIDTH;
+                blackRect.Fill = blackBrush;
+                blackRect.Stroke = Brushes.Black;
+                blackRect.StrokeThickness = 1;
+                blackRect.Name = "black" + i;
+                this.RegisterName(blackRect.Name, blackRect);
                 // The overlay is added after its tile, so on the canvas it draws over it.
-                Moves.Add(RactB);
+                Moves.Add(blackRect);
 
                 #region village bounding of placing new squares
                 // y 0-9 moves right, and 30 down to 21 moves left. Reaching 10 or 20 steps up one
                 // row and reverses direction.
                 if (y == 10)
                 {
-                    top = top - 60;
+                    top = top - Constants.TILE_HEIGHT;
                     y = 30;
                 }
                 if (y == 20)
                 {
-                    top = top - 60;
+                    top = top - Constants.TILE_HEIGHT;
                     y = 0;
                 }
                 if (y > 20)
                 {
                     y--;
-                    Canvas.SetLeft(Ract, left);
-                    Canvas.SetLeft(RactB, left);
-                    left = left - 60;
+                    Canvas.SetLeft(tileRect, left);
+                    Canvas.SetLeft(blackRect, left);
+                    left = left - Constants.TILE_WIDTH;
                 }
                 if (y < 10)
                 {
                     y++;
-                    left = left + 60;
-                    Canvas.SetLeft(Ract, left);
-                    Canvas.SetLeft(RactB, left);
+                    left = left + Constants.TILE_WIDTH;
+                    Canvas.SetLeft(tileRect, left);
+                    Canvas.SetLeft(blackRect, left);
                 }
                 #endregion village bounding of placing new squares
 
-                Canvas.SetTop(Ract, top);
-                this.MyCanvas.Children.Add(Ract);
+                Canvas.SetTop(tileRect, top);
+                this.MyCanvas.Children.Add(tileRect);
 
-                Canvas.SetTop(RactB, top);
-                this.MyCanvas.Children.Add(RactB);
+                Canvas.SetTop(blackRect, top);
+                this.MyCanvas.Children.Add(blackRect);
                 // Overlays start hidden, so the whole board shows until a visibility code is
                 // applied.
-                RactB.Visibility = Visibility.Hidden;
+                blackRect.Visibility = Visibility.Hidden;
             }
         }
         #endregion
