@@ -85,19 +85,19 @@ namespace SnakeLadders
         /// Creates an image holding a drawn ellipse
         /// </summary>
         /// <returns></returns>
-        public static Image CreateWpfImpage()
+        public static Image CreateWpfImage()
         {
             // The 10-wide pen adds 5 on each side of the radius-50 circle, so the drawing is about
             // 110 by 110.
             Image wpfImg = new Image();
 
-            DrawingImage xx = new DrawingImage(new GeometryDrawing
+            DrawingImage drawingImage = new DrawingImage(new GeometryDrawing
             {
                 Geometry = new EllipseGeometry(new Point(50, 50), 50, 50),
                 Pen = new Pen(Brushes.Red, 10),
                 Brush = Brushes.Blue
             });
-            wpfImg.Source = xx;
+            wpfImg.Source = drawingImage;
 
             return wpfImg;
         }
