@@ -39,7 +39,7 @@ namespace SnakeLadders
         }
 
         /// <summary>
-        /// use FILELD ctor
+        /// use FIELD ctor
         /// </summary>
         /// <param name="aSaveShape"></param>
         /// <param name="aSaveImg"></param>

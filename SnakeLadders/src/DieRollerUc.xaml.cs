@@ -122,7 +122,7 @@ namespace SnakeLadders
             mResetCmd?.Invoke();
         }
 
-        // Create an image to show on the dief
+        // Create an image to show on the die
         public System.Windows.Controls.Image CreateWpfImage()
         {
             // Create the source.
@@ -141,7 +141,7 @@ namespace SnakeLadders
             };
         }
 
-        // Create an image to show on the dief
+        // Create an image to show on the die
         public DrawingImage CreateWpfDrawingImage()
         {
             // Create the source.
@@ -158,7 +158,7 @@ namespace SnakeLadders
             return dImg;
         }
 
-        // Create an image to show on the dief
+        // Create an image to show on the die
         private System.Windows.Controls.Image ImageFromBitmap(BitmapImage aBi)
         {
             return new System.Windows.Controls.Image()
@@ -218,11 +218,11 @@ namespace SnakeLadders
         /// </summary>
         public void Set4Dice(int v1, int v2, int v3, int v4, Action<object> aEndDie1)
         {
-            var nvp = new Tuple<int, int, int, int>(v1, v2, v3, v4);
+            var dice = new Tuple<int, int, int, int>(v1, v2, v3, v4);
 
             if (v1 > 0) {
                 image1.Source = GetDieImg(v1);
-                Animations.BlinkImage(mWindow, image1, "image1", 5, nvp, aEndDie1);
+                Animations.BlinkImage(mWindow, image1, "image1", 5, dice, aEndDie1);
             } else {
                 // Die 1 takes its placeholder from the Image element's source, while the other
                 // dice use mWpfDrawingImage. Both are built from the same circle drawing.
